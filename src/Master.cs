@@ -5,6 +5,7 @@ using GooglePlayGames;
 using GooglePlayGames.BasicApi;
 using GooglePlayGames.BasicApi.SavedGame;
 using System;
+using Prime31;
 
 /// <summary>
 /// Central game controller. Its per-frame flow lives in FixedUpdate, so wave spawning, bar and ball
@@ -195,6 +196,7 @@ public class Master : MonoBehaviour {
 		amr.reloadMovieReward();
 
 		PlayGamesPlatform.Activate();
+		GoogleIABManager.purchaseSucceededEvent += addIAPitem;
 
 		SEPlay("Play");
 		BGMPlay("Stage");
@@ -258,6 +260,10 @@ public class Master : MonoBehaviour {
 			nowWave = wavePenalty * 15;
 			scaleMinusFunc(Mathf.CeilToInt(nowWave * 0.75f));
 		}
+	}
+
+	void OnDestroy() {
+		GoogleIABManager.purchaseSucceededEvent -= addIAPitem;
 	}
 
 	void Update () {
