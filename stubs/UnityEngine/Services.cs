@@ -144,9 +144,9 @@ namespace UnityEngine
     {
         static uint Clip(long bytes) => (uint)Math.Min(bytes, uint.MaxValue);
         public static uint GetMonoUsedSize() => Clip(GC.GetTotalMemory(false));
-        public static uint GetMonoHeapSize() => Clip(GC.GetGCMemoryInfo().HeapSizeBytes);
+        public static uint GetMonoHeapSize() => Clip(Math.Max(GC.GetTotalMemory(false), GC.GetGCMemoryInfo().TotalCommittedBytes));
         public static uint GetTotalAllocatedMemory() => Clip(GC.GetTotalMemory(false));
-        public static uint GetTotalReservedMemory() => Clip(GC.GetGCMemoryInfo().TotalCommittedBytes);
+        public static uint GetTotalReservedMemory() => Clip(Environment.WorkingSet);
     }
 
     /// <summary>
