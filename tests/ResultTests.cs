@@ -5,11 +5,15 @@ using Xunit;
 
 public class ResultTests
 {
-	/// <summary>Plays a round that scores the given points and lets the result settle.</summary>
-	public static Master Result(int score = 25, int tutoNo = 0) {
+	/// <summary>
+	/// Plays a round that scores just the given points (the ball goes once fired) from the saved
+	/// data that setup sets, and lets the result settle.
+	/// </summary>
+	public static Master Result(int score = 25, int tutoNo = 0, System.Action setup = null) {
 		Master master = World.Game();
 		PlayerData.Instance.tutoNo = tutoNo;
-		World.Fire();
+		setup?.Invoke();
+		Object.Destroy(World.Fire());
 		master.addScore(score);
 		Host.Wait(34);
 		return master;
