@@ -95,8 +95,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random source = new System.Random();
-        public static void InitState(int seed) => source = new System.Random(seed);
+        static readonly System.Random source = new System.Random();
         /// <summary>A number from 0 to 1, both included.</summary>
         public static float value => (float)source.Next(0, (1 << 24) + 1) / (1 << 24);
         /// <summary>A whole number from min, included, to max, left out.</summary>

@@ -56,7 +56,7 @@ namespace UnityEngine
         }
     }
 
-    public enum ScreenOrientation { Portrait, LandscapeLeft }
+    public enum ScreenOrientation { Portrait }
 
     public static class Screen
     {
