@@ -43,16 +43,15 @@ public class RoundTests
 	}
 
 	/// <summary>
-	/// Sends the fired ball from beside the left wall, which it touches first, up into the enemy of
-	/// row 0, column 0.
+	/// Sends the fired ball straight up into the enemy of row 0, column 0.
 	/// </summary>
 	static (GameObject ball, Enemy enemy) throwAtFirstEnemy(int shop1) {
 		World.Game(shop1: shop1);
 		GameObject ball = World.Fire();
 		Enemy enemy = World.Tagged("Enemy").OrderBy(e => e.transform.position.x).First().GetComponent<Enemy>();
 		Vector3 at = enemy.transform.position;
-		ball.transform.position = new Vector3(at.x - 0.43f, at.y - 0.8f, -1);
-		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(-1, 5);
+		ball.transform.position = new Vector3(at.x, at.y - 0.8f, -1);
+		ball.GetComponent<Rigidbody2D>().velocity = new Vector2(0, 5);
 		Host.Wait(0.1f);
 		return (ball, enemy);
 	}
@@ -121,6 +120,21 @@ public class RoundTests
 		Host.Wait(1.2f);
 		Assert.Equal("bg/2", bg.sprite.name);
 		Assert.Equal(1f, bg.color.r);
+	}
+
+	[Fact]
+	public void WithUpgradedLevelsTheMainBallStaysBetweenTheWallsAndTheRoundReachesTheBossOfWave5() {
+		World.Game(30, 10, 21, 10);
+		World.Fire();
+		bool boss = false;
+		for (int i = 0; i < 500; i++) {
+			Host.Step();
+			Vector3 at = GameObject.Find("Tama1").transform.position;
+			Assert.InRange(at.x, -4.5f, 4.5f);
+			Assert.InRange(at.y, -7.2f, 7.2f);
+			boss |= GameObject.Find("Boss") != null;
+		}
+		Assert.True(boss);
 	}
 
 	[Fact]

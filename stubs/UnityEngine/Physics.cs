@@ -1,6 +1,7 @@
 // Stand-in for Unity's 2D physics (not a physics engine): bodies move by their velocity, colliders
-// are circles or axis-aligned boxes, a new overlap sends OnCollisionEnter2D to both objects and
-// reflects the velocity of a body that moves toward the other. No gravity.
+// are circles or axis-aligned boxes. While two colliders overlap, a body that moves toward the other
+// has its velocity reflected on every step of the contact; a new overlap also sends
+// OnCollisionEnter2D to both objects, once per contact. No gravity.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -95,10 +96,9 @@ namespace UnityEngine
                     bool moving = (ba != null && !ba.isKinematic) || (bb != null && !bb.isKinematic);
                     if (a.gameObject == b.gameObject || !moving || !Touch(a, b, out Vector2 n)) continue;
                     now.Add((a, b));
-                    if (touching.Contains((a, b))) continue;
                     Bounce(ba, n);
                     Bounce(bb, -n);
-                    entered.Add((a, b));
+                    if (!touching.Contains((a, b))) entered.Add((a, b));
                 }
             }
             touching = now;
