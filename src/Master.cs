@@ -1009,7 +1009,9 @@ public class Master : MonoBehaviour {
 			}
 		} else {
 		}
-		if (Input.GetMouseButtonUp(0) && buttonUpTiming) {
+		// The release is read from the held state, which every fixed step sees; the one-frame
+		// release event is missed in a frame that runs no fixed step.
+		if (!Input.GetMouseButton(0) && buttonUpTiming) {
 			buttonUpTiming = false;
 			if (!gameEnd) {
 				// A release fires the ball only when it is resting on the bar and the one-second

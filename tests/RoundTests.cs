@@ -23,6 +23,18 @@ public class RoundTests
 	}
 
 	[Fact]
+	public void AReleaseInAFrameWithNoFixedStepStillFiresTheBall() {
+		World.Game();
+		Host.Wait(1.1f);
+		Input.Press(450, 700);
+		Host.Step();
+		Input.Release();
+		Host.Frame();
+		Host.Step();
+		Assert.True(GameObject.Find("Tama1").GetComponent<Tama>().shoot);
+	}
+
+	[Fact]
 	public void TheBarFollowsAHeldTouchOnScreenOnceFiredAndEasesToItsSize() {
 		World.Game(shop4: 5);
 		GameObject bar = GameObject.Find("Bar");
