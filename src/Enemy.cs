@@ -61,6 +61,8 @@ public class Enemy : MonoBehaviour {
 		}
 	}
 	void OnCollisionEnter2D(Collision2D c){
+		// A broken enemy stays until the frame ends; a later hit in that step does not break it again.
+		bool alive = hp > 0;
 		string layer = LayerMask.LayerToName(c.gameObject.layer);
 		// A hit during a running squash does not restart it.
 		if(poyonTimer == 0){
@@ -80,14 +82,16 @@ public class Enemy : MonoBehaviour {
 		}
 
 		if(hp <= 0){
-			GameObject Effect = (GameObject)Resources.Load("Prefabs/BreakEffect");			    
-			GameObject temp;
-	    	temp = Instantiate (Effect, gameObject.transform.position, Effect.transform.rotation)as GameObject;
-			float s = gameObject.transform.localScale.x * 1f;
-			temp.transform.localScale = new Vector3(s,s,1);			
-			// Score uses the floor of point, so 2.9 adds 2.
-			master.addScore(Mathf.FloorToInt(point));
-			Destroy(gameObject);
+			if(alive){
+				GameObject Effect = (GameObject)Resources.Load("Prefabs/BreakEffect");			    
+				GameObject temp;
+		    	temp = Instantiate (Effect, gameObject.transform.position, Effect.transform.rotation)as GameObject;
+				float s = gameObject.transform.localScale.x * 1f;
+				temp.transform.localScale = new Vector3(s,s,1);			
+				// Score uses the floor of point, so 2.9 adds 2.
+				master.addScore(Mathf.FloorToInt(point));
+				Destroy(gameObject);
+			}
 
 			if(layer == "Tama"){
 				Tama t = c.gameObject.GetComponent<Tama>();
