@@ -41,7 +41,9 @@ public class Title : MonoBehaviour {
 		
 		
 
-		GetAppVersionName_Android ();
+		if (Application.platform == RuntimePlatform.Android) {
+			GetAppVersionName_Android ();
+		}
 		
 		
 	}
