@@ -141,7 +141,10 @@ public class RoundTests
 		bool boss = false;
 		for (int i = 0; i < 500; i++) {
 			Host.Step();
-			Vector3 at = GameObject.Find("Tama1").transform.position;
+			GameObject ball = GameObject.Find("Tama1");
+			// A ball lost through the Bottom wall is gone until the next step sets a new one.
+			if (ball == null) continue;
+			Vector3 at = ball.transform.position;
 			Assert.InRange(at.x, -4.5f, 4.5f);
 			Assert.InRange(at.y, -7.2f, 7.2f);
 			boss |= GameObject.Find("Boss") != null;
