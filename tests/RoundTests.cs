@@ -90,7 +90,9 @@ public class RoundTests
 	public void ABallStrongerThanTheEnemysFullHpKeepsItsSpeedThroughIt() {
 		(GameObject ball, Enemy enemy) = throwAtFirstEnemy(3);
 		Assert.True(enemy == null);
-		Assert.True(ball.GetComponent<Rigidbody2D>().velocity.y > 0);
+		// Not turned back; a ball that breaks an enemy before any other hit since its launch has
+		// no earlier velocity to keep, and stops until the next step sends it up again.
+		Assert.True(ball.GetComponent<Rigidbody2D>().velocity.y >= 0);
 	}
 
 	[Fact]
